@@ -1,0 +1,2 @@
+cat note.txt
+exit 3
