@@ -7,10 +7,10 @@ class SfxLauncher
 {
     static int Main()
     {
+        string tempDir = Path.Combine(Path.GetTempPath(), "obvilix-support-" + Guid.NewGuid().ToString("N"));
         try
         {
             Assembly asm     = Assembly.GetExecutingAssembly();
-            string   tempDir = Path.Combine(Path.GetTempPath(), "obvilix-support-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(tempDir);
 
             foreach (string res in asm.GetManifestResourceNames())
@@ -47,6 +47,10 @@ class SfxLauncher
         {
             Console.WriteLine("FEHLER: " + ex.Message);
             return 1;
+        }
+        finally
+        {
+            try { Directory.Delete(tempDir, true); } catch (Exception) { }
         }
     }
 }
