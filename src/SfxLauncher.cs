@@ -15,10 +15,9 @@ class SfxLauncher
 
             foreach (string res in asm.GetManifestResourceNames())
             {
-                string name    = res;
                 // Resource names are used unchanged as file names, so the script is found only if
                 // its resource is named exactly setup.cmd.
-                string outPath = Path.Combine(tempDir, name);
+                string outPath = Path.Combine(tempDir, res);
                 using (Stream s = asm.GetManifestResourceStream(res))
                 using (var fs = new FileStream(outPath, FileMode.Create, FileAccess.Write))
                     s.CopyTo(fs);
